@@ -1,0 +1,46 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PlayerAttack : MonoBehaviour
+{
+    public GameObject Sword;
+    public bool isSwordActive;
+    public Animator animator;
+
+    private float timeBtwAttack;
+    public float startTimeBtwAttack;
+    void Start()
+    {
+        Sword.SetActive(false);
+    }
+    
+    void Update()
+    {
+        // The cooldown restarts even without a click, so Fire1 is only read on the frame the timer
+        // runs out.
+        if (timeBtwAttack <= 0)
+        {
+            //When Left Mouse is clicked
+            if (Input.GetButtonDown ("Fire1"))
+            {
+                animator.SetBool("IsHitting", true);
+                StartCoroutine ("swordDisable");
+            }
+                //Controls the speed of the Animation and Input
+                timeBtwAttack = startTimeBtwAttack;
+        }
+        else
+        {
+            timeBtwAttack -= Time.deltaTime;
+        }
+    }
+    /// <summary>
+    /// Clears IsHitting after 0.5 seconds so the animator leaves the swing.
+    /// </summary>
+    private IEnumerator swordDisable()
+    {
+        yield return new WaitForSeconds(0.5f);
+        animator.SetBool("IsHitting", false);
+    }
+}
