@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine: Engine is its own class, the loop that calls the game's scripts as Unity orders a frame.
+// A stand-in for the Unity engine: Engine, its own loop, calls the scripts in the order Unity gives a frame.
 using UnityEngine.SceneManagement;
 using System.Collections;
 
@@ -58,7 +58,7 @@ public static class Engine
             Physics2D.Step();
         }
         Each("Update");
-        foreach (var r in routines.ToList()) if (r.owner && time >= r.wake - 1e-6) Resume(r);
+        foreach (var r in routines.ToList()) if (r.owner && time >= r.wake - 1e-4) Resume(r);
         Each("LateUpdate");
         time += Time.deltaTime;
         foreach (var obj in doomed.ToList()) Remove(obj);
@@ -83,7 +83,6 @@ public static class Engine
     internal static void Remove(Object obj)
     {
         obj.destroyed = true;
-        if (obj is Component component) component.gameObject.components.Remove(component);
         if (obj is not GameObject gameObject) return;
         objects.Remove(gameObject);
         foreach (var c in gameObject.components) c.destroyed = true;

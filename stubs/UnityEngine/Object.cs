@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, written from what the game's scripts call: objects, components and transforms.
+// A stand-in for the Unity engine: objects, components and transforms.
 using System.Collections;
 using System.Reflection;
 
@@ -8,7 +8,7 @@ public class Object
 {
     internal bool destroyed;
 
-    // Takes effect at the end of the frame; a GameObject goes with its components and children.
+    // At the end of the frame a GameObject goes, with its components and children.
     public static void Destroy(Object obj) => Engine.doomed.Add(obj);
 
     public static implicit operator bool(Object obj) => obj is not null && !obj.destroyed;
@@ -79,28 +79,24 @@ public class Transform : Component
     public Vector3 eulerAngles;
     public Transform parent { get; private set; }
 
-    // The world position: the parent's position, turn and scale applied to localPosition.
+    // The world position: the parent's position, turn and scale applied to localPosition. It is set on
+    // objects without a parent; a child is placed by its localPosition.
     public Vector3 position
     {
-        get => parent == null ? localPosition : parent.position + parent.Turn(Scale(localPosition, parent.localScale), 1);
-        set
-        {
-            if (parent == null) { localPosition = value; return; }
-            var local = parent.Turn(value - parent.position, -1);
-            localPosition = new Vector3(local.x / parent.localScale.x, local.y / parent.localScale.y, local.z / parent.localScale.z);
-        }
+        get => parent == null ? localPosition : parent.position + parent.Turn(Scale(localPosition, parent.localScale));
+        set => localPosition = value;
     }
 
     // The child keeps its localPosition, which from now on is relative to the parent.
     public void SetParent(Transform newParent) => parent = newParent;
 
     // Moves along the local axes as turned by eulerAngles.
-    public void Translate(Vector3 translation) => position += Turn(translation, 1);
+    public void Translate(Vector3 translation) => position += Turn(translation);
 
-    // Turns about the Y axis by eulerAngles.y (sign -1 turns back), the only turn the game makes.
-    Vector3 Turn(Vector3 v, int sign)
+    // Turns about the Y axis by eulerAngles.y, the only turn the game makes.
+    Vector3 Turn(Vector3 v)
     {
-        double angle = sign * eulerAngles.y * Math.PI / 180, cos = Math.Cos(angle), sin = Math.Sin(angle);
+        double angle = eulerAngles.y * Math.PI / 180, cos = Math.Cos(angle), sin = Math.Sin(angle);
         return new Vector3((float)(v.x * cos + v.z * sin), v.y, (float)(v.z * cos - v.x * sin));
     }
 

@@ -1,5 +1,4 @@
-// A stand-in for the Unity engine, written from what the game's scripts call: bodies, box colliders, contacts and rays.
-// No gravity and no contact response: bodies move by their velocity, and overlaps are only reported.
+// A stand-in for the Unity engine: bodies, box colliders, contacts and rays; no gravity and no contact response.
 namespace UnityEngine;
 
 public enum ForceMode2D { Force, Impulse }
@@ -23,13 +22,11 @@ public class Rigidbody2D : Component
     }
 }
 
-// A box of size centred on its transform.
+// A box of that size centred on its transform.
 public class Collider2D : Behaviour
 {
     public Vector2 size = new Vector2(1, 1);
     public bool isTrigger;
-    internal Vector2 min => (Vector2)transform.position - size * 0.5f;
-    internal Vector2 max => (Vector2)transform.position + size * 0.5f;
 }
 
 public class Collision2D
@@ -55,30 +52,18 @@ public static class Physics2D
 
     public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignored.Contains(Layers(layer1, layer2));
 
-    // The nearest active collider that the segment from origin meets.
-    public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
+    // The nearest active collider that the segment from origin meets, looked for in steps of 0.01.
+    public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
     {
-        var hit = new RaycastHit2D();
-        float nearest = float.MaxValue;
-        direction = direction.normalized;
-        foreach (var c in Colliders())
+        var colliders = Colliders();
+        for (float along = 0; along <= distance; along += 0.01f)
         {
-            float enter = 0, exit = distance;
-            if (Slab(origin.x, direction.x, c.min.x, c.max.x, ref enter, ref exit)
-                && Slab(origin.y, direction.y, c.min.y, c.max.y, ref enter, ref exit) && enter < nearest)
-                (hit.collider, nearest) = (c, enter);
+            var point = origin + direction.normalized * along;
+            var hit = colliders.FirstOrDefault(c => Math.Abs(point.x - c.transform.position.x) <= c.size.x / 2
+                && Math.Abs(point.y - c.transform.position.y) <= c.size.y / 2);
+            if (hit != null) return new RaycastHit2D { collider = hit };
         }
-        return hit;
-    }
-
-    // Narrows [enter, exit] to where the ray is between low and high on one axis.
-    static bool Slab(float origin, float direction, float low, float high, ref float enter, ref float exit)
-    {
-        if (Math.Abs(direction) < 1e-6f) return origin >= low && origin <= high;
-        float t1 = (low - origin) / direction, t2 = (high - origin) / direction;
-        enter = Math.Max(enter, Math.Min(t1, t2));
-        exit = Math.Min(exit, Math.Max(t1, t2));
-        return enter <= exit;
+        return default;
     }
 
     // Moves the bodies, then reports each overlapping pair of colliders to both objects' scripts.

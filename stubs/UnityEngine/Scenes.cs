@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, written from what the game's scripts call: scenes, UI images and sprite atlases.
+// A stand-in for the Unity engine: scenes, UI images and sprite atlases.
 namespace UnityEngine.SceneManagement
 {
     public readonly record struct Scene(string name, int buildIndex);

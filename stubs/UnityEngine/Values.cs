@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, written from what the game's scripts call: vectors, colours and the plain value types.
+// A stand-in for the Unity engine: vectors, colours, the animator and other plain types.
 namespace UnityEngine;
 
 public record struct Vector2(float x, float y)
