@@ -25,6 +25,8 @@ public class PlayerAttack : MonoBehaviour
             if (Input.GetButtonDown ("Fire1"))
             {
                 animator.SetBool("IsHitting", true);
+                Sword.SetActive(true);
+                isSwordActive = true;
                 StartCoroutine ("swordDisable");
             }
                 //Controls the speed of the Animation and Input
@@ -36,11 +38,13 @@ public class PlayerAttack : MonoBehaviour
         }
     }
     /// <summary>
-    /// Clears IsHitting after 0.5 seconds so the animator leaves the swing.
+    /// Hides the sword and clears IsHitting 0.5 seconds after a swing; isSwordActive mirrors its visibility.
     /// </summary>
     private IEnumerator swordDisable()
     {
         yield return new WaitForSeconds(0.5f);
         animator.SetBool("IsHitting", false);
+        Sword.SetActive(false);
+        isSwordActive = false;
     }
 }
