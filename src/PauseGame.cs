@@ -44,15 +44,18 @@ public class PauseGame : MonoBehaviour
     }
     public void MainMenu() //Loads main menu when pressed
     {
+        NotActive();
         SceneManager.LoadScene("MainMenu");
     }
     public void Credits() //Loads credits when pressed
     {
+        NotActive();
         SceneManager.LoadScene("Credit1");
     }
 
     public void HowToPlay() //Loads How To Play page when pressed
     {
+        NotActive();
         SceneManager.LoadScene("HowToPlay");
     }
 }
