@@ -7,7 +7,7 @@ namespace UnityEngine;
 public static class Engine
 {
     internal static readonly List<GameObject> objects = new();
-    internal static readonly List<Component> added = new();
+    internal static readonly List<MonoBehaviour> added = new();
     internal static readonly List<Object> doomed = new();
     static readonly List<Routine> routines = new();
     static double time;
@@ -44,8 +44,8 @@ public static class Engine
     public static void Step()
     {
         frame++;
-        var starting = added.OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy).ToList();
-        added.RemoveAll(c => c is not MonoBehaviour || c.destroyed || starting.Contains(c));
+        var starting = added.Where(b => b.gameObject.activeInHierarchy).ToList();
+        added.RemoveAll(b => b.destroyed || starting.Contains(b));
         foreach (var b in starting) b.Send("Awake");
         foreach (var b in starting)
         {

@@ -34,7 +34,7 @@ public class GameObject : Object
     {
         var component = new T { gameObject = this };
         components.Add(component);
-        Engine.added.Add(component);
+        if (component is MonoBehaviour behaviour) Engine.added.Add(behaviour);
         return component;
     }
 

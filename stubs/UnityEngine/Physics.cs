@@ -56,9 +56,10 @@ public static class Physics2D
     public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
     {
         var colliders = Colliders();
+        direction = direction.normalized;
         for (float along = 0; along <= distance; along += 0.01f)
         {
-            var point = origin + direction.normalized * along;
+            var point = origin + direction * along;
             var hit = colliders.FirstOrDefault(c => Math.Abs(point.x - c.transform.position.x) <= c.size.x / 2
                 && Math.Abs(point.y - c.transform.position.y) <= c.size.y / 2);
             if (hit != null) return new RaycastHit2D { collider = hit };
