@@ -17,8 +17,6 @@ public class PlayerAttack : MonoBehaviour
     
     void Update()
     {
-        // The cooldown restarts even without a click, so Fire1 is only read on the frame the timer
-        // runs out.
         if (timeBtwAttack <= 0)
         {
             //When Left Mouse is clicked
@@ -28,9 +26,9 @@ public class PlayerAttack : MonoBehaviour
                 Sword.SetActive(true);
                 isSwordActive = true;
                 StartCoroutine ("swordDisable");
-            }
                 //Controls the speed of the Animation and Input
                 timeBtwAttack = startTimeBtwAttack;
+            }
         }
         else
         {

@@ -204,6 +204,9 @@ public class GameTests
         Assert.Equal((false, false, false), Swing());
         Press("Fire1");
         Assert.Equal((false, false, false), Swing());
+        Engine.Run(1);
+        Press("Fire1");
+        Assert.Equal((true, true, true), Swing());
     }
 
     [Fact]
