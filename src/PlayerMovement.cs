@@ -80,7 +80,7 @@ public class PlayerMovement : MonoBehaviour
         IsGrounded = 10000;
         rend.material.color = blue;
         yield return new WaitForSeconds(12);
-        IsGrounded = 0;
+        IsGrounded = 2;
         rend.material.color = c;
     }
 }

@@ -182,7 +182,7 @@ public class GameTests
         Touch("Jump", player.transform.position, trigger: true);
         Assert.Equal((10000, Color.green), (move.IsGrounded, Tint(player)));
         Engine.Run(12);
-        Assert.Equal((0, Color.white), (move.IsGrounded, Tint(player)));
+        Assert.Equal((2, Color.white), (move.IsGrounded, Tint(player)));
     }
 
     [Fact]
