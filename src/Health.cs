@@ -54,10 +54,11 @@ public class Health : MonoBehaviour
             }
         }
 
-        // Death destroys this object and restarts Level1 by name.
+        // Death destroys this object and restarts Level1 by name, with no keys.
         if (CurrentHealth <= 0)
         {
             Destroy (gameObject);
+            KeyScript.KeysObtained = 0;
             SceneManager.LoadScene("Level1");
         }
     }

@@ -3,8 +3,8 @@ using UnityEngine;
 public class KeyScript : MonoBehaviour
 {
     /// <summary>
-    /// Static, so all keys share one count that survives scene loads; NextLevelTrigger needs at
-    /// least 2.
+    /// Static, so all keys share one count; NextLevelTrigger needs at least 2. Leaving the level
+    /// through its exit or a death sets it back to 0.
     /// </summary>
     public static float KeysObtained;
 

@@ -10,6 +10,7 @@ public class NextLevelTrigger : MonoBehaviour
         // At least two keys from KeyScript are needed; currentlevel is a build index.
         if (other.gameObject.CompareTag("Player") && KeyScript.KeysObtained >=2)
         {
+            KeyScript.KeysObtained = 0;
             SceneManager.LoadScene(currentlevel);
         }
     }

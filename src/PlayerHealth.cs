@@ -55,9 +55,10 @@ public class PlayerHealth : MonoBehaviour
             }
         }
 
-        // Reloads build index Level once health reaches 0 or below.
+        // Reloads build index Level, with no keys, once health reaches 0 or below.
         if (CurrentHealth <= 0)
         {
+           KeyScript.KeysObtained = 0;
            SceneManager.LoadScene(Level);
         }
     }

@@ -238,10 +238,11 @@ public class GameTests
         Touch("Enemy", player.transform.position, trigger: true);
         Assert.Equal((3.5f, 2f), (body.velocity.y, health.CurrentHealth));
         Physics2D.IgnoreLayerCollision(8, 0, true);
+        KeyScript.KeysObtained = 2;
         Touch("Hazard", player.transform.position, 4);
         Assert.Equal((true, false), (health.CurrentHealth <= 0, Ignored));
         Engine.Run(0.04f);
-        Assert.Equal((false, 3f), (first == health, health.CurrentHealth));
+        Assert.Equal((false, 3f, 0f), (first == health, health.CurrentHealth, KeyScript.KeysObtained));
     }
 
     [Fact]
@@ -257,8 +258,9 @@ public class GameTests
         Touch("EnemyAttack", trigger: true);
         var (full, empty) = (health.fullheart, health.emptyHeart);
         Assert.Equal(new[] { (true, full), (true, full), (true, empty), (false, empty) }, health.hearts.Select(h => (h.enabled, h.sprite)));
+        KeyScript.KeysObtained = 2;
         for (int i = 0; i < 2; i++) Touch("EnemyAttack", trigger: true);
-        Assert.Equal((false, "Level1"), ((bool)health.gameObject, Active));
+        Assert.Equal((false, "Level1", 0f), ((bool)health.gameObject, Active, KeyScript.KeysObtained));
     }
 
     [Fact]
@@ -376,7 +378,7 @@ public class GameTests
         Assert.Null(Active);
         KeyScript.KeysObtained = 2;
         Touch("Player");
-        Assert.Equal("Level2", Active);
+        Assert.Equal(("Level2", 0f), (Active, KeyScript.KeysObtained));
     }
 
     [Fact]
