@@ -10,12 +10,12 @@ public class PlayerMovement : MonoBehaviour
     public Animator animator;
 
     private Renderer rend;
-    private Color blue;
+    private Color green;
     private Color c;
     
     void Start()
     {
-        blue = Color.green;
+        green = Color.green;
         rend = GetComponent<Renderer>();
         c = rend.material.color;
         IsGrounded = 2;
@@ -37,7 +37,7 @@ public class PlayerMovement : MonoBehaviour
     {
         if (other.gameObject.CompareTag("Jump"))
         {
-             StartCoroutine("Getinvincibility");
+             StartCoroutine("GetExtraJumps");
         }
     }
 
@@ -75,10 +75,10 @@ public class PlayerMovement : MonoBehaviour
         }
     }
     //Items that give you an extra jump
-    private IEnumerator Getinvincibility()
+    private IEnumerator GetExtraJumps()
     {
         IsGrounded = 10000;
-        rend.material.color = blue;
+        rend.material.color = green;
         yield return new WaitForSeconds(12);
         IsGrounded = 2;
         rend.material.color = c;
