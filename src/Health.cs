@@ -16,7 +16,7 @@ public class Health : MonoBehaviour
     public float CurrentHealth;
 
     private Renderer rend;
-    private Color c;
+    private Color originalColor;
     private Color gold;
 
     void Start()
@@ -24,7 +24,7 @@ public class Health : MonoBehaviour
         CurrentHealth = MaxHealth;
 
         rend = GetComponent<Renderer>();
-        c = rend.material.color;
+        originalColor = rend.material.color;
         gold = Color.yellow;
     }
 
@@ -94,7 +94,7 @@ public class Health : MonoBehaviour
         rend.material.color = gold;
         yield return new WaitForSeconds(10);
         Physics2D.IgnoreLayerCollision(8, 0, false);
-        rend.material.color = c;
+        rend.material.color = originalColor;
     }
 
 }

@@ -17,7 +17,7 @@ public class PlayerHealth : MonoBehaviour
     public float CurrentHealth;
 
     private Renderer rend;
-    private Color c;
+    private Color originalColor;
     private Color gold;
 
     void Start()
@@ -25,7 +25,7 @@ public class PlayerHealth : MonoBehaviour
         CurrentHealth = MaxHealth;
 
         rend = GetComponent<Renderer>();
-        c = rend.material.color;
+        originalColor = rend.material.color;
         gold = Color.yellow;
     }
 
@@ -114,7 +114,7 @@ public class PlayerHealth : MonoBehaviour
         rend.material.color = gold;
         yield return new WaitForSeconds(12);
         Physics2D.IgnoreLayerCollision(8, 0, false);
-        rend.material.color = c;
+        rend.material.color = originalColor;
     }
 
 

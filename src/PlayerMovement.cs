@@ -11,13 +11,13 @@ public class PlayerMovement : MonoBehaviour
 
     private Renderer rend;
     private Color green;
-    private Color c;
+    private Color originalColor;
     
     void Start()
     {
         green = Color.green;
         rend = GetComponent<Renderer>();
-        c = rend.material.color;
+        originalColor = rend.material.color;
         IsGrounded = 2;
     }
 
@@ -81,6 +81,6 @@ public class PlayerMovement : MonoBehaviour
         rend.material.color = green;
         yield return new WaitForSeconds(12);
         IsGrounded = 2;
-        rend.material.color = c;
+        rend.material.color = originalColor;
     }
 }
