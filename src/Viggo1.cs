@@ -19,7 +19,7 @@ public class Viggo1 : MonoBehaviour
     }
 
     void Movement() {
-        Vector2 moveInput = new Vector2(UnityEngine.Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
+        Vector2 moveInput = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
         // Normalised so diagonals are no faster: input (1,1) moves at speed, not about 1.41 times
         // speed.
         moveVelocity = moveInput.normalized * speed;
